@@ -195,6 +195,7 @@ namespace GeneXus.Programs {
          AV70UserName = "";
          AV74Clave = "";
          AV14AttachDir = "";
+         AV64To.Add(AV67UseMail);
          new prc_ws_mailgeneral(context ).execute(  AV25Host,  AV57Port,  AV41MailDirec,  "Empresa Ejemplo",  AV15Auten,  AV61Segur,  AV71UsuarioName,  AV72UsuarioPass,  AV64To.ToJSonString(false),  AV20BCC.ToJSonString(false),  "Recordar Contraseña",  AV14AttachDir,  AV13Attach.ToJSonString(false),  AV27HTML, out  AV22ErrorCod, out  AV51MsgError) ;
          if ( AV22ErrorCod == 0 )
          {
@@ -373,6 +374,42 @@ namespace GeneXus.Programs {
       private GxSimpleCollection<string> AV13Attach ;
    }
 
+   public class prc_seg_recordar_clave__default : IDataStoreHelper
+   {
+      public Cursor[] getCursors( )
+      {
+         return new Cursor[] {
+          new ForEachCursor("SELECT UseCod, UseMail, UseCorTra, UseApeMat, UseApePat, UseNom, UseKey, UseClave FROM Usuario WHERE UseCod = $1")
+         };
+      }
+
+      public void getResults( int cursor ,
+                              IFieldGetter rslt ,
+                              Object[] buf )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  ((string[]) buf[0])[0] = rslt.getVarchar(1);
+                  ((string[]) buf[1])[0] = rslt.getVarchar(2);
+                  ((bool[]) buf[2])[0] = rslt.wasNull(2);
+                  ((string[]) buf[3])[0] = rslt.getVarchar(3);
+                  ((bool[]) buf[4])[0] = rslt.wasNull(3);
+                  ((string[]) buf[5])[0] = rslt.getVarchar(4);
+                  ((bool[]) buf[6])[0] = rslt.wasNull(4);
+                  ((string[]) buf[7])[0] = rslt.getVarchar(5);
+                  ((bool[]) buf[8])[0] = rslt.wasNull(5);
+                  ((string[]) buf[9])[0] = rslt.getVarchar(6);
+                  ((bool[]) buf[10])[0] = rslt.wasNull(6);
+                  ((string[]) buf[11])[0] = rslt.getVarchar(7);
+                  ((bool[]) buf[12])[0] = rslt.wasNull(7);
+                  ((string[]) buf[13])[0] = rslt.getVarchar(8);
+                  ((bool[]) buf[14])[0] = rslt.wasNull(8);
+                  return;
+         }
+      }
+   }
+
    public class prc_leer_txt : GXProcedure
    {
       public prc_leer_txt( )
@@ -538,7 +575,7 @@ namespace GeneXus.Programs {
       void executePrivate( )
       {
          string sub = "bin";
-         string Outputpath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+         string Outputpath = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
          Outputpath = new Uri(Outputpath).LocalPath;
          Outputpath = Outputpath.Substring(0, Outputpath.Length - sub.Length);
          AV8PathApp = Outputpath;
