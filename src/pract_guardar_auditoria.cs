@@ -1,7 +1,6 @@
 using System ;
 using System.Threading;
 using GeneXus.Application;
-using GeneXus.Data;
 using GeneXus.Data.NTier;
 using GeneXus.Procedure;
 using GeneXus.Utils;
@@ -12,7 +11,6 @@ namespace GeneXus.Programs {
       {
          context = new GxContext( );
          DataStoreUtil.LoadDataStores( context);
-         dsDefault = context.GetDataStore("Default");
          IsMain = true;
          context.SetDefaultTheme("TemaAdminLTE");
       }
@@ -21,7 +19,6 @@ namespace GeneXus.Programs {
       {
          this.context = context;
          IsMain = false;
-         dsDefault = context.GetDataStore("Default");
       }
 
       public void executeSubmit( string aP0_AActUsu ,
@@ -91,7 +88,6 @@ namespace GeneXus.Programs {
       private string AV11AActPgmDes ;
       private string AV12AActDes ;
       private DateTime AV13AActFecHor ;
-      private IGxDataStore dsDefault ;
       private IDataStoreProvider pr_default ;
    }
 

@@ -88,10 +88,6 @@ namespace GeneXus.Programs {
 
       public override void cleanup( )
       {
-         if ( IsMain )
-         {
-            context.CloseConnections();
-         }
          exitApplication();
       }
 

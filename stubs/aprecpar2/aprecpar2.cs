@@ -2,7 +2,6 @@
    from the table Parametro (parametros.sql) in the Default data store; "" and "" where there is none. */
 using System ;
 using GeneXus.Application;
-using GeneXus.Data;
 using GeneXus.Data.NTier;
 using GeneXus.Procedure;
 namespace GeneXus.Programs {
@@ -12,7 +11,6 @@ namespace GeneXus.Programs {
       {
          this.context = context;
          IsMain = false;
-         dsDefault = context.GetDataStore("Default");
       }
 
       public void execute( string aP0_SisTip ,
@@ -45,10 +43,6 @@ namespace GeneXus.Programs {
 
       public override void cleanup( )
       {
-         if ( IsMain )
-         {
-            context.CloseConnections();
-         }
       }
 
       public override void initialize( )
@@ -69,7 +63,6 @@ namespace GeneXus.Programs {
       private string AV3ParCod ;
       private string AV4ParFlg ;
       private string AV5ParCon ;
-      private IGxDataStore dsDefault ;
       private IDataStoreProvider pr_default ;
       private string[] P00PA2_A1ParFlg ;
       private string[] P00PA2_A2ParCon ;
