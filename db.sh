@@ -4,6 +4,7 @@
 set -e
 cd "$(dirname "$0")"
 command -v pg_ctlcluster >/dev/null || { apt-get update && apt-get install -y postgresql; }
+runuser -u postgres -- pg_isready -q || rm -f /var/run/postgresql/.s.PGSQL.* # a stopped server's leftover lock
 service postgresql start
 until runuser -u postgres -- pg_isready -q; do sleep 1; done
 if [ -z "$(runuser -u postgres -- psql -tAc "SELECT 1 FROM pg_database WHERE datname = 'recordar'")" ]; then
