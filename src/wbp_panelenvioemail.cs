@@ -782,7 +782,7 @@ namespace GeneXus.Programs {
 
       void executePrivate( )
       {
-         args = new Object[] {(string)AV2SisTip,(string)AV3ParCod,(string)AV4ParFlg,(string)AV5ParCon} ;
+         args = new Object[] {AV2SisTip,AV3ParCod,AV4ParFlg,AV5ParCon} ;
          ClassLoader.Execute("aprecpar2","GeneXus.Programs","aprecpar2", new Object[] {context }, "execute", args);
          if ( ( args != null ) && ( args.Length == 4 ) )
          {
