@@ -104,9 +104,7 @@ namespace GeneXus.Programs {
             n674UseKey = P006K2_n674UseKey[0] ;
             A663UseClave = P006K2_A663UseClave[0] ;
             n663UseClave = P006K2_n663UseClave[0] ;
-            GXt_char1 = A679UsePass;
-            new prc_seg_desencriptar(context ).execute( A663UseClave,  A674UseKey, out GXt_char1) ;
-            A679UsePass = GXt_char1;
+            new prc_seg_desencriptar(context ).execute( A663UseClave,  A674UseKey, out A679UsePass) ;
             AV77GXLvl3 = 1 ;
             AV67UseMail = A675UseMail;
             AV66UseCorTra = A665UseCorTra;
@@ -122,13 +120,9 @@ namespace GeneXus.Programs {
          if ( AV22ErrorCod == 0 )
          {
             AV29Link = AV28HttpRequest.BaseURL + "inicio.aspx";
-            GXt_char1 = Gx_PathApp;
-            new prc_seg_getpatha_app(context ).execute( out  GXt_char1) ;
-            Gx_PathApp = GXt_char1;
+            new prc_seg_getpatha_app(context ).execute( out  Gx_PathApp) ;
             Gx_PathApp = Gx_PathApp + "\\static\\formatos\\Recordar_clave.html";
-            GXt_char1 = AV27HTML;
-            new prc_leer_txt(context ).execute( Gx_PathApp, out  GXt_char1) ;
-            AV27HTML = GXt_char1;
+            new prc_leer_txt(context ).execute( Gx_PathApp, out  AV27HTML) ;
             AV27HTML = StringUtil.StringReplace( AV27HTML, "xNOMBRE_COMPLETO", AV68UseNomCom);
             AV27HTML = StringUtil.StringReplace( AV27HTML, "xUSUARIO", AV65UseCod);
             AV27HTML = StringUtil.StringReplace( AV27HTML, "xCONTRASENIA", AV69UsePass);
@@ -255,7 +249,6 @@ namespace GeneXus.Programs {
          AV28HttpRequest = new GxHttpRequest( context);
          Gx_PathApp = "";
          AV27HTML = "";
-         GXt_char1 = "";
          AV25Host = "";
          AV73VarHost = "";
          AV58Puerto = "";
@@ -310,7 +303,6 @@ namespace GeneXus.Programs {
       private string A679UsePass ;
       private string AV67UseMail ;
       private string AV69UsePass ;
-      private string GXt_char1 ;
       private string AV16Autentificacion ;
       private string AV62Seguridad ;
       private string AV71UsuarioName ;
@@ -478,8 +470,7 @@ namespace GeneXus.Programs {
          AV11i = context.FileIOInstance.dfropen(AV8FILENAME, 10000, "¬¬¬", "", "Windows-1252");
          while ( context.FileIOInstance.dfrnext() == 0 )
          {
-            GXt_int1 = context.FileIOInstance.dfrgtxt(out GxCadena, 10000);
-            AV11i = GXt_int1;
+            AV11i = context.FileIOInstance.dfrgtxt(out GxCadena, 10000);
             AV9HTML += GxCadena;
          }
          AV11i = context.FileIOInstance.dfrclose();
@@ -507,7 +498,6 @@ namespace GeneXus.Programs {
       }
 
       private short AV11i ;
-      private short GXt_int1 ;
       private string AV9HTML ;
       private string AV8FILENAME ;
       private string GxCadena ;
