@@ -566,7 +566,6 @@ namespace GeneXus.Programs {
       {
          string sub = "bin";
          string Outputpath = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-         Outputpath = new Uri(Outputpath).LocalPath;
          Outputpath = Outputpath.Substring(0, Outputpath.Length - sub.Length);
          AV8PathApp = Outputpath;
          cleanup();
