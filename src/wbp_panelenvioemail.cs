@@ -132,7 +132,7 @@ namespace GeneXus.Programs {
             if ( returnInSub )
             {
                cleanup();
-               if (true) return;
+               return;
             }
          }
          cleanup();
@@ -280,8 +280,6 @@ namespace GeneXus.Programs {
                }
             }
          );
-         AV79Pgmdesc = "Envio de email para recordar contraseña";
-         AV78Pgmname = "Prc_seg_recordar_clave";
          /* GeneXus formulas. */
          AV79Pgmdesc = "Envio de email para recordar contraseña";
          AV78Pgmname = "Prc_seg_recordar_clave";
