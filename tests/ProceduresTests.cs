@@ -13,13 +13,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /* Against the database that db.sh creates, with an SMTP server inside the test at the port of parameter Z005. */
-public class JobsTests
+public class ProceduresTests
 {
    const string Key = "0123456789ABCDEF0123456789ABCDEF";
    const string Clave = "XCI2ZRnjotPGuArChfTqLQ==";
    IGxContext context = new GxContext();
 
-   public JobsTests()
+   public ProceduresTests()
    {
       DataStoreUtil.LoadDataStores(context);
       Sql("DELETE FROM AuditoriaActividad WHERE AActUsu = $1", "TEST01");
